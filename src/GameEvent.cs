@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds event name strings.
+/// </summary>
+class GameEvent
+{
+    public static string ConfigInitComplete = "ConfigInitComplete";
+}
