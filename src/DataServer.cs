@@ -128,18 +128,18 @@ internal class DataServer
 
     }
     /// <summary>
-    /// Grants daily rewards once per day. Only the day of the month is compared, so the same date
-    /// in a later month does not grant again.
+    /// Grants daily rewards once per day. The whole date is compared, as a count of days, so the
+    /// same day of the month in a later month grants again.
     /// </summary>
     static void InitDayReceive() {
         int day = LocalDataSave.GetIntData(LocalDataSave.LastReceiveTime);
-        if (day == DateTime.Now.Day)
+        if (day == (int)(DateTime.Today.Ticks / TimeSpan.TicksPerDay))
         {
             return;
         }
         else
         {
-            LocalDataSave.SaveData(LocalDataSave.LastReceiveTime, DateTime.Now.Day);
+            LocalDataSave.SaveData(LocalDataSave.LastReceiveTime, (int)(DateTime.Today.Ticks / TimeSpan.TicksPerDay));
             ReviveItemCount++;
             FuliReceiveCount+=3;
             MoneyReceiveCount+=10;

@@ -78,6 +78,7 @@ public class UI_ReviveUI : UI_Base
         // "5" is the ad-closed code. Any other value resumes the countdown.
         if (value == "5")
         {
+            countdownTweener.Kill();
             Close();
             SingletonClass<GameManager>.Instance.Revive();
         }
@@ -93,6 +94,7 @@ public class UI_ReviveUI : UI_Base
         {
             adCallBack = false;
 
+            countdownTweener.Kill();
             Close();
             SingletonClass<GameManager>.Instance.Revive();
         }
