@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -36,5 +37,33 @@ public static class Game
         var output = new StringWriter();
         Engine.RunConsole(new StringReader(commands), output);
         return output.ToString();
+    }
+}
+
+public static class Drive
+{
+    // Runs frames until the condition holds, at most the given seconds.
+    public static void Until(System.Func<bool> condition, float seconds)
+    {
+        for (float t = 0; t < seconds && !condition(); t += Time.deltaTime) Engine.Frame();
+        Assert.True(condition());
+    }
+
+    // Enters a run from the menu.
+    public static MyCar Enter()
+    {
+        if (Game.Find("yesBtn") != null) Game.Click("yesBtn");
+        Game.Click("enterBtn");
+        Engine.Run(0.1f);
+        return Game.Manager.myCar;
+    }
+
+    // Puts a traffic car, standing still, just ahead of the player's car.
+    public static Car CarAhead(MyCar car, float distance = 3)
+    {
+        Car other = Car.cars[Car.cars.Count - 1];
+        other.speed = 0;
+        other.transform.localPosition = car.transform.localPosition + new Vector3(0, 0, distance);
+        return other;
     }
 }

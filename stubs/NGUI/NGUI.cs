@@ -28,7 +28,9 @@ public class UILabel : UIWidget
 public class UISprite : UIWidget
 {
     public string spriteName = "";
-    public float fillAmount = 1;
+    public float mFillAmount = 1;
+
+    public float fillAmount { get { return mFillAmount; } set { mFillAmount = Mathf.Clamp(value, 0, 1); } }
 
     internal override string Show()
     {
