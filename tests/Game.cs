@@ -22,6 +22,7 @@ public static class Game
         GameManager.Instance.curLevel = 1;
         DataServer.moneyDoubleRound = 0;
         DataServer.startFullAngerRound = 0;
+        GameConst.playerMaxSpeed = 0.2f;
         GameMain main = Scene.Build(Server.Url);
         Engine.Run(0.5f);
         return main;

@@ -35,11 +35,9 @@ public class RulesTests
     {
         GameMain main = Game.Start();
         main.isWudi = true;
-        float speed = GameConst.playerMaxSpeed;
         GameConst.playerMaxSpeed = 2;
         Drive.Enter();
         Engine.Run(10);
-        GameConst.playerMaxSpeed = speed;
         Game.Manager.ChangeGameState(GameState.StateType.GameOver);
         Game.Click("reStartBtn");
         Engine.Run(0.5f);

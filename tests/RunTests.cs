@@ -127,33 +127,25 @@ public class RunTests
     {
         GameMain main = Game.Start();
         main.isWudi = true;
-        float speed = GameConst.playerMaxSpeed;
         GameConst.playerMaxSpeed = 2;
-        try
-        {
-            Game.Click("yesBtn");
-            Game.Click("modelBtn");
-            Assert.Equal("关卡模式", Game.Text("modelLabel"));
-            MyCar car = Drive.Enter();
-            Drive.Until(() => Game.Find("UI_PassLevel") != null, 60);
-            Assert.Equal("通过第1关", Game.Text("infolabel"));
-            int score = car.CurrentScore;
-            Game.Find("UI_PassLevel").SendMessage("OnClickNextLevel");
-            Engine.Frame();
-            Assert.Equal("第 2 关", Game.Text("mileageLabel"));
-            Assert.Equal(score, car.CurrentScore);
-            Drive.Until(() => Game.Find("UI_GameOver") != null, 60);
+        Game.Click("yesBtn");
+        Game.Click("modelBtn");
+        Assert.Equal("关卡模式", Game.Text("modelLabel"));
+        MyCar car = Drive.Enter();
+        Drive.Until(() => Game.Find("UI_PassLevel") != null, 60);
+        Assert.Equal("通过第1关", Game.Text("infolabel"));
+        int score = car.CurrentScore;
+        Game.Find("UI_PassLevel").SendMessage("OnClickNextLevel");
+        Engine.Frame();
+        Assert.Equal("第 2 关", Game.Text("mileageLabel"));
+        Assert.Equal(score, car.CurrentScore);
+        Drive.Until(() => Game.Find("UI_GameOver") != null, 60);
 
-            Game.Click("reStartBtn");
-            Game.Click("modelBtn");
-            Drive.Enter();
-            Drive.Until(() => Game.Find("UI_GameOver") != null, 60);
-            Assert.True(Game.Manager.myCar.mileage > DataServer.LevelMaxMapCount * DataServer.mapHeight);
-        }
-        finally
-        {
-            GameConst.playerMaxSpeed = speed;
-        }
+        Game.Click("reStartBtn");
+        Game.Click("modelBtn");
+        Drive.Enter();
+        Drive.Until(() => Game.Find("UI_GameOver") != null, 60);
+        Assert.True(Game.Manager.myCar.mileage > DataServer.LevelMaxMapCount * DataServer.mapHeight);
     }
 
     [Fact]
