@@ -193,7 +193,6 @@ namespace UnityEngine
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
         public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
-        public void SendMessage(string methodName, object value = null) { gameObject.SendMessage(methodName, value); }
 
         // What the console's show prints for this component, or null.
         internal virtual string Show() { return null; }
@@ -209,8 +208,7 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        public bool enabled = true;
-        public bool isActiveAndEnabled { get { return !destroyed && enabled && gameObject.activeInHierarchy; } }
+        public bool isActiveAndEnabled { get { return !destroyed && gameObject.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour

@@ -14,7 +14,7 @@ namespace UnityEngine
 
     public enum RuntimePlatform { LinuxPlayer, Android }
 
-    public enum KeyCode { None, Escape, Space, Return }
+    public enum KeyCode { None, Escape }
 
     public static class Application
     {
