@@ -8,15 +8,21 @@ public class RankTests
         return Game.Find("row" + n).transform.Find(label).GetComponent<UILabel>().text;
     }
 
+    // Eleven other players, all ahead of anything a short run scores.
+    static void SendOthers()
+    {
+        for (int i = 1; i <= 11; i++)
+        {
+            Assert.Null(new WWW(Game.Server.Url + "score?uid=other" + i + "&name=p" + i + "&score=" + (9000000 + i)).error);
+        }
+    }
+
     [Fact]
     public void LeaderboardListsTheBestFirstAndThePlayerLast()
     {
         Game.Start();
         Game.Click("yesBtn");
-        for (int i = 1; i <= 11; i++)
-        {
-            Assert.Null(new WWW(Game.Server.Url + "score?uid=other" + i + "&name=p" + i + "&score=" + (9000000 + i)).error);
-        }
+        SendOthers();
         Game.Click("rankBtn");
         Engine.Frame();
         Assert.Equal("p11", Row(1, "nameLable"));
@@ -34,6 +40,7 @@ public class RankTests
     public void RestartSendsTheBestScoreWhichShowsAsThePlayersRow()
     {
         Game.Start();
+        SendOthers();
         MyCar car = Drive.Enter();
         Engine.Run(2);
         Drive.CarAhead(car);
