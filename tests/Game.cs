@@ -23,6 +23,8 @@ public static class Game
         DataServer.moneyDoubleRound = 0;
         DataServer.startFullAngerRound = 0;
         GameConst.playerMaxSpeed = 0.2f;
+        Time.realtimeSinceStartup = 0;
+        UI_LoginUI.nextFuliRewardTime = 0;
         GameMain main = Scene.Build(Server.Url);
         Engine.Run(0.5f);
         return main;

@@ -75,8 +75,7 @@ public class MenuTests
         Game.Click("yesBtn");
         Assert.Equal("开局冲刺x5", Game.Text("fuliname"));
         Game.Click("fuliBtn2");
-        // The wait is rounded up from float seconds, so it reads 15 or 16.
-        Assert.Matches("clewItem: 1[56]秒后可领取！", Shown());
+        Assert.Contains("clewItem: 15秒后可领取！", Shown());
         Engine.Run(15.1f);
         Game.Click("fuliBtn2");
         Engine.Frame();
