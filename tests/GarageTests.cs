@@ -53,12 +53,14 @@ public class GarageTests
         Game.Click("leftBtn");
 
         DataServer.Money = 5000;
+        Engine.Run(1.5f);
         Game.Click("changeBtn");
         Game.Click("noBtn");
         Assert.Equal(5000, DataServer.Money);
         Game.Click("changeBtn");
         Game.Click("yesBtn");
         Assert.Equal(2000, DataServer.Money);
+        Assert.Null(Game.Find("UI_BuyCar_Confirm"));
         Assert.Equal("4,1,2,", LocalDataSave.GetStringData(LocalDataSave.BugCarIds));
         Assert.Equal("使用", Game.Text("btnInfo"));
         Assert.Contains("clewItem: 购买车辆成功！", Game.Console("show\n"));

@@ -70,10 +70,11 @@ namespace DG.Tweening
             this.lerp = lerp;
         }
 
+        // The values convert to the tween's type, as the caller's C# would convert them (an int end for a float tween).
         public override Tweener ChangeValues(object startValue, object endValue)
         {
-            start = (T)startValue;
-            end = (T)endValue;
+            start = startValue is T s ? s : (T)Convert.ChangeType(startValue, typeof(T));
+            end = endValue is T e ? e : (T)Convert.ChangeType(endValue, typeof(T));
             started = true;
             return this;
         }

@@ -8,7 +8,6 @@ namespace UnityEngine
         public static Vector2 one { get { return new Vector2(1, 1); } }
         public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
         public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
-        public override string ToString() { return "(" + x.ToString("0.00") + ", " + y.ToString("0.00") + ")"; }
     }
 
     public struct Vector3
@@ -26,15 +25,13 @@ namespace UnityEngine
         public override bool Equals(object o) { return o is Vector3 v && v == this; }
         public override int GetHashCode() { return x.GetHashCode() ^ y.GetHashCode() ^ z.GetHashCode(); }
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { return a + (b - a) * t; }
-        public override string ToString() { return "(" + x.ToString("0.00") + ", " + y.ToString("0.00") + ", " + z.ToString("0.00") + ")"; }
     }
 
     public struct Quaternion
     {
-        // Kept as Euler angles; nothing here composes rotations.
-        public Vector3 eulerAngles;
+        // Nothing here reads a rotation back: a rotation is only set.
         public static Quaternion identity { get { return new Quaternion(); } }
-        public static Quaternion Euler(Vector3 euler) { return new Quaternion { eulerAngles = euler }; }
+        public static Quaternion Euler(Vector3 euler) { return new Quaternion(); }
     }
 
     public struct Color
@@ -67,8 +64,5 @@ namespace UnityEngine
             if (min > max) { int t = min; min = max; max = t; }
             return min == max ? min : random.Next(min, max);
         }
-
-        // Includes both ends.
-        public static float Range(float min, float max) { return min + (float)random.NextDouble() * (max - min); }
     }
 }

@@ -34,8 +34,6 @@ namespace UnityEngine
             obj.destroyed = true;
         }
 
-        public static T Instantiate<T>(T original) where T : Object { return Instantiate(original, null); }
-
         // Copies a template or a scene object into the scene, pointing references inside the tree at the copies.
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
