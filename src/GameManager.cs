@@ -78,6 +78,7 @@ public class GameManager : SingletonClass<GameManager>
                     break;
                 case GameState.StateType.Game:
                     gameMap.Init();
+                    gameMap.UpdatMap(MyCar.initPlayerPos);
                     GameManager.Instance.main.soundManager.PlayBgm();
                     UIManager.ShowUI("UI/UI_MainUI");
                     PlayerMove();

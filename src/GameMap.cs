@@ -40,6 +40,14 @@ public class GameMap : MonoBehaviour
         }
     }
     public void Init(bool isChangeNight=false) {
+        // A run or a level starts its map anew: the chunks and records of the last one are dropped.
+        foreach (MapItem item in items)
+        {
+            item.Clear();
+        }
+        freeItems.AddRange(items);
+        items.Clear();
+        mapIds.Clear();
         if (isChangeNight)
         {
             ChangeLight();
@@ -129,7 +137,7 @@ public class GameMap : MonoBehaviour
             {
                 CreatMapItem(i);
                 // The index is recorded even when no chunk was made, so an out-of-range index ends
-                // the game only once and is not tried again.
+                // the game only once in this run or level; Init forgets the records.
                 mapIds.Add(i);
             }
         }

@@ -36,15 +36,19 @@ public class RulesTests
         GameMain main = Game.Start();
         main.isWudi = true;
         GameConst.playerMaxSpeed = 2;
-        Drive.Enter();
-        Engine.Run(10);
-        Game.Manager.ChangeGameState(GameState.StateType.GameOver);
-        Game.Click("reStartBtn");
-        Engine.Run(0.5f);
-        Assert.Equal(Car.cars.Count, Car.cars.Distinct().Count());
-        Assert.All(Car.cars, (car) => Assert.True(car.gameObject.activeSelf && car.owner != null));
-        int cars = Enumerable.Range(0, 5).Sum((i) => DataServer.configData.MapDataList[i].cars.Count);
-        Assert.Equal(cars, Car.cars.Count);
+        // A run that ends within its first chunks, then one that ends far along.
+        foreach (float seconds in new[] { 0.5f, 10f })
+        {
+            Drive.Enter();
+            Engine.Run(seconds);
+            Game.Manager.ChangeGameState(GameState.StateType.GameOver);
+            Game.Click("reStartBtn");
+            Engine.Run(0.5f);
+            Assert.Equal(Car.cars.Count, Car.cars.Distinct().Count());
+            Assert.All(Car.cars, (car) => Assert.True(car.gameObject.activeSelf && car.owner != null));
+            int cars = Enumerable.Range(0, 5).Sum((i) => DataServer.configData.MapDataList[i].cars.Count);
+            Assert.Equal(cars, Car.cars.Count);
+        }
     }
 
     [Fact]

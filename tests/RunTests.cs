@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -135,9 +136,12 @@ public class RunTests
         Drive.Until(() => Game.Find("UI_PassLevel") != null, 60);
         Assert.Equal("通过第1关", Game.Text("infolabel"));
         int score = car.CurrentScore;
-        Game.Find("UI_PassLevel").SendMessage("OnClickNextLevel");
+        Game.Click("nextBtn");
         Engine.Frame();
+        Assert.Null(Game.Find("UI_PassLevel"));
         Assert.Equal("第 2 关", Game.Text("mileageLabel"));
+        Assert.Contains(Enumerable.Range(0, main.groundLayer.childCount).Select(main.groundLayer.GetChild),
+            (road) => road.localPosition.z <= car.transform.localPosition.z && car.transform.localPosition.z < road.localPosition.z + DataServer.mapHeight);
         Assert.Equal(score, car.CurrentScore);
         Drive.Until(() => Game.Find("UI_GameOver") != null, 60);
 

@@ -44,8 +44,12 @@ public class EventDelegate
 {
     public delegate void Callback();
     readonly Callback callback;
+    // What the Inspector sets, and Instantiate copies: a behaviour and the name of its method.
+    public MonoBehaviour target;
+    public string methodName;
 
     EventDelegate(Callback callback) { this.callback = callback; }
+    public EventDelegate(MonoBehaviour target, string methodName) { this.target = target; this.methodName = methodName; }
 
     public static EventDelegate Add(List<EventDelegate> list, Callback callback)
     {
@@ -56,7 +60,8 @@ public class EventDelegate
 
     public static void Execute(List<EventDelegate> list)
     {
-        foreach (var d in list.ToList()) d.callback();
+        foreach (var d in list.ToList())
+            if (d.callback != null) d.callback(); else Engine.Call(d.target, d.methodName, null);
     }
 }
 

@@ -86,10 +86,11 @@ namespace UnityEngine
             }
         }
 
-        static bool Serialized(Type t) { return t.IsValueType || t == typeof(string) || typeof(Object).IsAssignableFrom(t); }
+        static bool Serialized(Type t) { return t.IsValueType || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || t == typeof(EventDelegate); }
 
         static object Remap(object v, Dictionary<Object, Object> map)
         {
+            if (v is EventDelegate d && d.target != null) return new EventDelegate((MonoBehaviour)Remap(d.target, map), d.methodName);
             return v is Object o && map.TryGetValue(o, out var copy) ? copy : v;
         }
     }

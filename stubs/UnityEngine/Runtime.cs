@@ -102,7 +102,8 @@ namespace UnityEngine
 
         static string Root { get { return Path.Combine(Application.dataPath, "Resources"); } }
 
-        // A view is a .prefab text file: two spaces of indent a level, the name (a leading ! starts it inactive), then its component types.
+        // A view is a .prefab text file: two spaces of indent a level, the name (a leading ! starts it inactive), then its component types;
+        // onClick=Method adds to its button's onClick, as the Inspector does, a call of Method on the view's screen (the root).
         public static T Load<T>(string path) where T : Object
         {
             if (!loaded.TryGetValue(path, out var obj))
@@ -133,7 +134,10 @@ namespace UnityEngine
                 int depth = (line.Length - line.TrimStart(' ').Length) / 2;
                 var words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
                 var go = new GameObject(words[0].TrimStart('!'), false) { activeSelf = !words[0].StartsWith("!") };
-                foreach (string type in words.Skip(1)) go.AddComponent(FindType(type));
+                foreach (string type in words.Skip(1).Where(w => !w.StartsWith("onClick=")))
+                    go.AddComponent(FindType(type));
+                foreach (string method in words.Where(w => w.StartsWith("onClick=")).Select(w => w.Substring(8)))
+                    go.GetComponent<UIButton>().onClick.Add(new EventDelegate(stack[0].GetComponents<MonoBehaviour>().First(c => c.GetType().GetMethod(method) != null), method));
                 if (depth > 0) go.transform.SetParent(stack[depth - 1].transform);
                 if (stack.Count > depth) stack.RemoveRange(depth, stack.Count - depth);
                 stack.Add(go);
