@@ -115,6 +115,7 @@ public class GameMain : MonoBehaviour {
     }
     public void Reborn(string value)
     {
+        UIManager.CloseUI("UI/UI_ReviveUI");
         GameManager.Instance.Revive();
     }
 }

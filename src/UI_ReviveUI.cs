@@ -73,12 +73,18 @@ public class UI_ReviveUI : UI_Base
         SingletonClass<GameManager>.Instance.ChangeGameState(GameState.StateType.GameOver);
     }
 
+    // The countdown stops whenever the screen closes, so a revive is not ended by it.
+    public override void Close()
+    {
+        countdownTweener.Kill();
+        base.Close();
+    }
+
     void SDKCallBack(string value)
     {
         // "5" is the ad-closed code. Any other value resumes the countdown.
         if (value == "5")
         {
-            countdownTweener.Kill();
             Close();
             SingletonClass<GameManager>.Instance.Revive();
         }
@@ -94,7 +100,6 @@ public class UI_ReviveUI : UI_Base
         {
             adCallBack = false;
 
-            countdownTweener.Kill();
             Close();
             SingletonClass<GameManager>.Instance.Revive();
         }

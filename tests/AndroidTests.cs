@@ -48,7 +48,10 @@ public class AndroidTests
         Assert.True(car.isDead);
         Game.Console("send GameMain Reborn x\n");
         Assert.False(car.isDead);
+        Assert.Null(Game.Find("UI_ReviveUI"));
+        Engine.Run(6);
         Assert.Equal(GameState.StateType.Game, Game.Manager.gameState.curState);
+        Assert.Null(Game.Find("UI_GameOver"));
     }
 
     [Fact]
