@@ -24,6 +24,6 @@ public class AndroidSoundPlay
     public static void  PlaySound(string soundName,string soundType, float volume = 1, bool isLoop = false)
     {
         // The path is soundType + "/" + soundName, so "Sfx" and "jump" give "Sfx/jump".
-        SoundPlayForAndroid.GetInstance().PlaySound(soundType + "/" + soundName, volume, true);
+        SoundPlayForAndroid.GetInstance().PlaySound(soundType + "/" + soundName, volume, isLoop);
     }
 }

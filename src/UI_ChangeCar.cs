@@ -102,7 +102,7 @@ public class UI_ChangeCar : UI_Base
     {
         string str = LocalDataSave.GetStringData(LocalDataSave.BugCarIds);
 
-        if (str.IndexOf(DataServer.MyCarData.id + ",") == -1)
+        if (("," + str).IndexOf("," + DataServer.MyCarData.id + ",") == -1)
         {
             str += DataServer.MyCarData.id + ",";
             LocalDataSave.SaveData(LocalDataSave.BugCarIds, str);
@@ -120,9 +120,8 @@ public class UI_ChangeCar : UI_Base
         {
             if (i < itemList.Count)
             {
-                // Matching "id," means id 1 also matches inside "11,"; ids are compared as text
-                // fragments.
-                hasAgo = str.IndexOf(itemList[i].carId + ",") != -1 || DataServer.MyCarData.id == itemList[i].carId;
+                // Matching ",id," against "," + str keeps id 1 from matching inside "11,".
+                hasAgo = ("," + str).IndexOf("," + itemList[i].carId + ",") != -1 || DataServer.MyCarData.id == itemList[i].carId;
 
                 items[i].gameObject.SetActive(true);
                 items[i].Init(itemList[i], hasAgo, isLock);
@@ -358,7 +357,7 @@ public class UI_ChangeCar : UI_Base
         string str = LocalDataSave.GetStringData(LocalDataSave.BugCarIds);
 
         // Guards against saving the same id twice if the callback fires again.
-        if (str.IndexOf(curCardata.carId + ",") == -1)
+        if (("," + str).IndexOf("," + curCardata.carId + ",") == -1)
         {
             str += curCardata.carId + ",";
             LocalDataSave.SaveData(LocalDataSave.BugCarIds, str);

@@ -108,6 +108,7 @@ public class UI_LoginUI : UI_Base
         // Stops the pulse tweens, whose completion callbacks would otherwise call PlayFuliEffect
         // on a destroyed object.
         DG.Tweening.DOTween.Kill(u_fuliBtn.transform);
+        DG.Tweening.DOTween.Kill(u_fuliBtn2.transform);
         DG.Tweening.DOTween.Kill(u_receiveBtn.transform);
     }
     
@@ -361,14 +362,8 @@ public class UI_LoginUI : UI_Base
             Atween.toScale(u_fuliBtn.transform, new Vector2(1.2f, 1.2f), 0.2f, DG.Tweening.Ease.Linear, delay);
             Atween.toScale(u_fuliBtn.transform, Vector2.one, 0.2f, DG.Tweening.Ease.Linear, delay + 0.2f);
             Atween.toScale(u_fuliBtn.transform, new Vector2(1.2f, 1.2f), 0.2f, DG.Tweening.Ease.Linear, delay + 0.4f);
-            if (DataServer.MoneyReceiveCount > 0)
-            {
-                Atween.toScale(u_fuliBtn.transform, Vector2.one, 0.2f, DG.Tweening.Ease.Linear, delay + 0.6f);
-            }
-            else
-            {
-                Atween.toScale(u_fuliBtn.transform, Vector2.one, 0.2f, DG.Tweening.Ease.Linear, delay + 0.6f, false, PlayFuliEffect);
-            }
+            // The second perk button always pulses after this one, so this pulse does not call back.
+            Atween.toScale(u_fuliBtn.transform, Vector2.one, 0.2f, DG.Tweening.Ease.Linear, delay + 0.6f);
         }
         if (DataServer.FuliReceiveCount > 0)
         {

@@ -52,8 +52,9 @@ public class UI_ReviveUI : UI_Base
 
     public void OnClickBtn()
     {
-        // The ad result only sets a flag. Update then closes the screen and revives on a later
-        // frame.
+        // The countdown waits while the ad plays, and goes on if the ad fails. The ad result only
+        // sets a flag. Update then closes the screen and revives on a later frame.
+        countdownTweener.Pause();
         SDK.playVideoAd(-1,(bool ret) => {
             if (ret)
             {
@@ -61,6 +62,7 @@ public class UI_ReviveUI : UI_Base
             }
             else
             {
+                countdownTweener.Play();
             }
         });
     }

@@ -83,6 +83,7 @@ public class AndroidTests
         AndroidSoundPlay.ReleaseAllSound();
         AndroidSoundPlay.PlaySound("jump", "Sfx");
         AndroidSoundPlay.PlaySound("hit", "Sfx");
+        Assert.Empty(pool.looping);
         Assert.Equal(new[] { "Sfx/hit", "Sfx/jump" }, new System.Collections.Generic.SortedSet<string>(pool.loaded));
         AndroidSoundPlay.UnLoadSound("Sfx", "jump");
         Assert.Equal(new[] { "Sfx/hit" }, pool.loaded);

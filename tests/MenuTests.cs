@@ -89,6 +89,15 @@ public class MenuTests
     }
 
     [Fact]
+    public void PerkButtonsPulseInOneLoopWhenNoFreeCoinsRemain()
+    {
+        Menu(0);
+        DataServer.MoneyReceiveCount = 0;
+        Engine.Run(40);
+        Assert.InRange(DG.Tweening.DOTween.TweensByTarget(Game.Find("fuliBtn2").transform).Count, 1, 4);
+    }
+
+    [Fact]
     public void ModeAndSoundButtonsSwitch()
     {
         Menu(0);

@@ -34,6 +34,7 @@ namespace DG.Tweening
             if (!DOTween.tweens.Contains(this)) DOTween.Add(this);
         }
         public void Play() { playing = true; }
+        public void Pause() { playing = false; }
         public void Kill() { DOTween.tweens.Remove(this); }
 
         internal void Tick(float dt)
@@ -115,6 +116,11 @@ namespace DG.Tweening
             }
             tweens.Add(t);
             return t;
+        }
+
+        public static List<Tweener> TweensByTarget(object target)
+        {
+            return tweens.Where(t => Equals(t.target, target)).ToList();
         }
 
         public static void Kill(object target)

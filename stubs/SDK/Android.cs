@@ -23,6 +23,7 @@ public class SoundPlayForAndroid
 {
     static SoundPlayForAndroid instance;
     public readonly HashSet<string> loaded = new HashSet<string>();
+    public readonly HashSet<string> looping = new HashSet<string>();
 
     public static SoundPlayForAndroid GetInstance()
     {
@@ -30,12 +31,12 @@ public class SoundPlayForAndroid
         return instance;
     }
 
-    // Loads the sound once and plays it; without keepLoaded it is unloaded after playing.
-    public void PlaySound(string path, float volume, bool keepLoaded)
+    // Loads the sound once and plays it; with isLoop it plays on until it is unloaded.
+    public void PlaySound(string path, float volume, bool isLoop)
     {
         if (loaded.Add(path)) Debug.Log("SoundPool: load " + path);
-        Debug.Log("SoundPool: play " + path + " volume " + volume);
-        if (!keepLoaded) UnloadSound(path);
+        Debug.Log("SoundPool: play " + path + " volume " + volume + (isLoop ? " loop" : ""));
+        if (isLoop) looping.Add(path);
     }
 
     // A name unloads that path, or every path ending in /name.
@@ -44,6 +45,7 @@ public class SoundPlayForAndroid
         foreach (string path in loaded.Where(p => p == name || p.EndsWith("/" + name)).ToList())
         {
             loaded.Remove(path);
+            looping.Remove(path);
             Debug.Log("SoundPool: unload " + path);
         }
     }
@@ -51,6 +53,7 @@ public class SoundPlayForAndroid
     public void ReleaseAllSound()
     {
         loaded.Clear();
+        looping.Clear();
         Debug.Log("SoundPool: release all");
     }
 }
