@@ -10,7 +10,7 @@ public class GAVidSDKManger : SingletonClass<GAVidSDKManger>
     {
         // When video is off, the callback gets "5", the ad-closed code, at once, so callers
         // continue as if an ad had closed.
-        if (!SingletonClass<GameManager>.Instance.main.isPlayMV)
+        if (!GameManager.Instance.main.isPlayMV)
         {
             if (value != null)
                 value("5");

@@ -7,30 +7,30 @@ public class MangerInstance :MonoBehaviour
 {
     public void onAdClick(string code)
     {
-        SingletonClass<GAVidSDKManger>.Instance.OnCallBack("1");
+        GAVidSDKManger.Instance.OnCallBack("1");
     }
     public void onAdClose()
     {
-        SingletonClass<GAVidSDKManger>.Instance.OnCallBack("5");
+        GAVidSDKManger.Instance.OnCallBack("5");
     }
     public void onAdLoadSuccess(string code)
     {
-        SingletonClass<GAVidSDKManger>.Instance.OnCallBack("4");
+        GAVidSDKManger.Instance.OnCallBack("4");
     }
 
     public void onAdLoadFailed(string errstr)
     {
-        SingletonClass<GAVidSDKManger>.Instance.OnCallBack("0");
+        GAVidSDKManger.Instance.OnCallBack("0");
     }
 
     public void onAdVideoPlay(string code)
     {
-        SingletonClass<GAVidSDKManger>.Instance.OnCallBack("2");
+        GAVidSDKManger.Instance.OnCallBack("2");
     }
 
     public void onAdVideoStop(string code)
     {
-        SingletonClass<GAVidSDKManger>.Instance.OnCallBack("3");
+        GAVidSDKManger.Instance.OnCallBack("3");
     }
 
 }

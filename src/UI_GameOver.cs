@@ -28,7 +28,7 @@ public class UI_GameOver : UI_Base
         {
         });
 
-        u_curScore.text = "本局分数：" + SingletonClass<GameManager>.Instance.myCar.CurrentScore.ToString();
+        u_curScore.text = "本局分数：" + GameManager.Instance.myCar.CurrentScore.ToString();
         u_maxScore.text = "历史最高分数：" + DataServer.HistoryMaxScore.ToString();
         // Coin reward order: base coins from score, doubled while a double-coin round is active,
         // then the strengthen bonus added on top. For example, 100 base coins doubled to 200 at
@@ -83,7 +83,7 @@ public class UI_GameOver : UI_Base
             // The paid amount is allMoney as it stands now, so it includes any doubling from a
             // watched ad.
             DataServer.GetMoney(allMoney, true);
-            SingletonClass<GameManager>.Instance.Restart();
+            GameManager.Instance.Restart();
             // Counts restarts in PlayerPrefs; once the count reaches 2, an ad is shown. The
             // counter is reset only if that ad reports success, so a failed ad shows again on the
             // next restart.

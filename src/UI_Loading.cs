@@ -22,7 +22,7 @@ public class UI_Loading : UI_Base
 
     private void IntoGame()
     {
-        SingletonClass<GameManager>.Instance.ChangeGameState(GameState.StateType.Login);
+        GameManager.Instance.ChangeGameState(GameState.StateType.Login);
         Close();
     }
 }

@@ -92,7 +92,7 @@ public class UI_LoginUI : UI_Base
 
     public void UpdateModel()
     {
-        if(SingletonClass<GameManager>.Instance.gameModel == 0)
+        if(GameManager.Instance.gameModel == 0)
         {
             u_modelLabel.text = "无尽模式";
         }
@@ -212,7 +212,7 @@ public class UI_LoginUI : UI_Base
         else if(UIButton.current == u_modelBtn)
         {
             // Switches between 0 (endless) and 1 (level mode).
-            SingletonClass<GameManager>.Instance.gameModel = SingletonClass<GameManager>.Instance.gameModel == 0 ? 1 : 0;
+            GameManager.Instance.gameModel = GameManager.Instance.gameModel == 0 ? 1 : 0;
             UpdateModel();
         }
         else if (UIButton.current == u_soundBtn)
@@ -233,7 +233,7 @@ public class UI_LoginUI : UI_Base
             if (DataServer.MoneyStrengthen())
             {
                 UpdateMoneyStrengthen();
-                SingletonClass<GameManager>.Instance.main.soundManager.PlaySound(SoundManager.SoundType.uplevel, false, 0);
+                GameManager.Instance.main.soundManager.PlaySound(SoundManager.SoundType.uplevel, false, 0);
                 UI_Clew.Show("金币强化成功！", new Vector3(0, -200, 0), UI_ClewItem.addScoreColor, 36, false, false);
                 EffectPlay.PlayEffect("EFX_qianghua", 1, u_moneyStrBtn.transform, Vector3.zero, default(Vector3), 3000);
             }
@@ -243,7 +243,7 @@ public class UI_LoginUI : UI_Base
             if (DataServer.AngerStrengthen())
             {
                 UpdateAngerStrengthen();
-                SingletonClass<GameManager>.Instance.main.soundManager.PlaySound(SoundManager.SoundType.uplevel, false, 0);
+                GameManager.Instance.main.soundManager.PlaySound(SoundManager.SoundType.uplevel, false, 0);
                 UI_Clew.Show("怒气强化成功！", new Vector3(0, -200, 0), UI_ClewItem.addScoreColor, 36, false, false);
                 EffectPlay.PlayEffect("EFX_qianghua", 1, u_angerStrBtn.transform, Vector3.zero, default(Vector3), 3000);
             }
@@ -257,7 +257,7 @@ public class UI_LoginUI : UI_Base
             if (DataServer.OfflineStrengthen())
             {
                 UpdateOffLineStrengthen();
-                SingletonClass<GameManager>.Instance.main.soundManager.PlaySound(SoundManager.SoundType.uplevel, false, 0);
+                GameManager.Instance.main.soundManager.PlaySound(SoundManager.SoundType.uplevel, false, 0);
                 UI_Clew.Show("离线收益强化成功！", new Vector3(0, -200, 0), UI_ClewItem.addScoreColor, 36, false, false);
                 EffectPlay.PlayEffect("EFX_qianghua", 1, u_offLineBtn.transform, Vector3.zero, default(Vector3), 3000);
             }
@@ -327,14 +327,14 @@ public class UI_LoginUI : UI_Base
         }
         else if (UIButton.current == u_enterBtn)
         {
-            SingletonClass<GameManager>.Instance.ChangeGameState(GameState.StateType.Game);
+            GameManager.Instance.ChangeGameState(GameState.StateType.Game);
             Close();
         }
     }
 
     public void OnClickStartGame()
     {
-        SingletonClass<GameManager>.Instance.ChangeGameState(GameState.StateType.Game);
+        GameManager.Instance.ChangeGameState(GameState.StateType.Game);
         Close();
     }
 

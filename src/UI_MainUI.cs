@@ -29,40 +29,40 @@ public class UI_MainUI : UI_Base
 
     void LateUpdate()
     {
-        if (SingletonClass<GameManager>.Instance.myCar == null)
+        if (GameManager.Instance.myCar == null)
         {
             return;
         }
-        if(SingletonClass<GameManager>.Instance.gameModel == 0)
+        if(GameManager.Instance.gameModel == 0)
         {
             u_speedLabel.alpha = 1;
             // Speed appears to be in m/s: times 3.6 gives km/h, and mileage times 0.001 gives km.
-            u_speedLabel.text = ((int)(SingletonClass<GameManager>.Instance.myCar.speed * 3.6f)).ToString() + "千米/时";
-            u_mileageLabel.text = (SingletonClass<GameManager>.Instance.myCar.mileage * 0.001f).ToString("0.00") + "千米";
+            u_speedLabel.text = ((int)(GameManager.Instance.myCar.speed * 3.6f)).ToString() + "千米/时";
+            u_mileageLabel.text = (GameManager.Instance.myCar.mileage * 0.001f).ToString("0.00") + "千米";
         }
         else
         {
-            u_mileageLabel.text = "第 " + SingletonClass<GameManager>.Instance.curLevel + " 关";
+            u_mileageLabel.text = "第 " + GameManager.Instance.curLevel + " 关";
             u_speedLabel.alpha = 0;
         }
-        u_scoreLabel.text = SingletonClass<GameManager>.Instance.myCar.CurrentScore + " ";
-        if (SingletonClass<GameManager>.Instance.myCar.dazhao)
+        u_scoreLabel.text = GameManager.Instance.myCar.CurrentScore + " ";
+        if (GameManager.Instance.myCar.dazhao)
         {
-            float curT = Time.realtimeSinceStartup - SingletonClass<GameManager>.Instance.myCar.dazhaoStartTime;
+            float curT = Time.realtimeSinceStartup - GameManager.Instance.myCar.dazhaoStartTime;
             // The gauge uses only half its fill range. During boost it drains from 0.5 to 0 over
             // dazhaoTimeLeng, and while charging it fills from 0 to 0.5.
             u_angerBar.fillAmount = (1 - curT / DataServer.dazhaoTimeLeng) * 0.5f;
         }
         else
         {
-            u_angerBar.fillAmount = SingletonClass<GameManager>.Instance.myCar.curAnger / DataServer.levelMaxAnger * 0.5f;
+            u_angerBar.fillAmount = GameManager.Instance.myCar.curAnger / DataServer.levelMaxAnger * 0.5f;
         }
-        if (SingletonClass<GameManager>.Instance.myCar.curAnger >= DataServer.levelMaxAnger && !SingletonClass<GameManager>.Instance.myCar.dazhao)
+        if (GameManager.Instance.myCar.curAnger >= DataServer.levelMaxAnger && !GameManager.Instance.myCar.dazhao)
         {
             // The sound plays only on the frame the button first appears, not every frame.
             if (!u_addSpeedBtn.gameObject.activeSelf)
             {
-                SingletonClass<GameManager>.Instance.main.soundManager.PlaySound(SoundManager.SoundType.luqipengshe, true, 0);
+                GameManager.Instance.main.soundManager.PlaySound(SoundManager.SoundType.luqipengshe, true, 0);
                 u_addSpeedBtn.gameObject.SetActive(true);
             }
         }
@@ -70,7 +70,7 @@ public class UI_MainUI : UI_Base
         {
             u_addSpeedBtn.gameObject.SetActive(false);
         }
-        u_pauseBtn.gameObject.SetActive(SingletonClass<GameManager>.Instance.gameState.curState == GameState.StateType.Game);
+        u_pauseBtn.gameObject.SetActive(GameManager.Instance.gameState.curState == GameState.StateType.Game);
 
     }
 
@@ -84,19 +84,19 @@ public class UI_MainUI : UI_Base
         {
             // Checks the same condition the HUD uses, so a click arriving after the state has
             // changed does nothing.
-            if (SingletonClass<GameManager>.Instance.myCar.curAnger < DataServer.levelMaxAnger || SingletonClass<GameManager>.Instance.myCar.dazhao)
+            if (GameManager.Instance.myCar.curAnger < DataServer.levelMaxAnger || GameManager.Instance.myCar.dazhao)
             {
                 return;
             }
             u_addSpeedBtn.gameObject.SetActive(false);
-            SingletonClass<GameManager>.Instance.myCar.dazhao = true;
-            SingletonClass<GameManager>.Instance.main.soundManager.PlaySound(SoundManager.SoundType.dazaoqiliu, false, 0);
+            GameManager.Instance.myCar.dazhao = true;
+            GameManager.Instance.main.soundManager.PlaySound(SoundManager.SoundType.dazaoqiliu, false, 0);
         }
     }
 
     private void ScreenOnPress(GameObject go, bool state)
     {
         // Holding the screen brakes and releasing it stops braking; this assumes myCar exists.
-        SingletonClass<GameManager>.Instance.myCar.BrakeCar(state);
+        GameManager.Instance.myCar.BrakeCar(state);
     }
 }

@@ -10,12 +10,12 @@ public class UI_PassLevel : UI_Base
     public override void Init()
     {
         base.Init();
-        u_infolabel.text = "通过第"+SingletonClass<GameManager>.Instance.curLevel +"关";
+        u_infolabel.text = "通过第"+GameManager.Instance.curLevel +"关";
     }
 
     public void OnClickNextLevel()
     {
         // Starts the next level; this screen does not close itself here.
-        SingletonClass<GameManager>.Instance.StartNextLevel();
+        GameManager.Instance.StartNextLevel();
     }
 }

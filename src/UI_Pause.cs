@@ -12,7 +12,7 @@ public class UI_Pause : UI_Base
         base.Init();
         // Setting Pause also hides the HUD pause button, since the HUD shows it only in the Game
         // state.
-        SingletonClass<GameManager>.Instance.gameState.curState = GameState.StateType.Pause;
+        GameManager.Instance.gameState.curState = GameState.StateType.Pause;
         EventDelegate.Add(u_playBtn.onClick, OnClickBtn);
         SDK.playScreenAd(4, (ret) => 
         {
@@ -21,7 +21,7 @@ public class UI_Pause : UI_Base
 
     public void OnClickBtn()
     {
-        SingletonClass<GameManager>.Instance.gameState.curState = GameState.StateType.Game;
+        GameManager.Instance.gameState.curState = GameState.StateType.Game;
         Close();
     }
 

@@ -43,7 +43,7 @@ public class UI_Rank : UI_Base
         // unranked.
         u_myself.UpdateItem(null,100);
 
-        SingletonClass<GameManager>.Instance.main.httpClient.GetRankData();
+        GameManager.Instance.main.httpClient.GetRankData();
 
         SDK.playScreenAd(6, (ret) => {
             if (ret)

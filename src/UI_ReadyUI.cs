@@ -19,7 +19,7 @@ public class UI_ReadyUI : UI_Base
     {
         if (readyTime <= 0)
         {
-            SingletonClass<GameManager>.Instance.ChangeGameState(GameState.StateType.Game);
+            GameManager.Instance.ChangeGameState(GameState.StateType.Game);
             Close();
         }
         else

@@ -72,7 +72,7 @@ public class UI_ReviveUI : UI_Base
         u_countdown.text = "0";
         Close();
 
-        SingletonClass<GameManager>.Instance.ChangeGameState(GameState.StateType.GameOver);
+        GameManager.Instance.ChangeGameState(GameState.StateType.GameOver);
     }
 
     // The countdown stops whenever the screen closes, so a revive is not ended by it.
@@ -88,7 +88,7 @@ public class UI_ReviveUI : UI_Base
         if (value == "5")
         {
             Close();
-            SingletonClass<GameManager>.Instance.Revive();
+            GameManager.Instance.Revive();
         }
         else
         {
@@ -103,7 +103,7 @@ public class UI_ReviveUI : UI_Base
             adCallBack = false;
 
             Close();
-            SingletonClass<GameManager>.Instance.Revive();
+            GameManager.Instance.Revive();
         }
     }
 }
