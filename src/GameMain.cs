@@ -77,12 +77,12 @@ public class GameMain : MonoBehaviour {
             int offLineTime = LocalDataSave.GetIntData(LocalDataSave.OfflineMoney);
             if (offLineTime > 0)
             {
-                // Ticks divided by 600000000 gives whole minutes, because one tick is 100 ns.
+                // Ticks divided by TicksPerMinute gives whole minutes.
                 // Offline time counts only from 60 minutes up, rounds down to whole hours, and is
                 // capped at 720 minutes.
-                offLineTime = (int)(DateTime.Now.Ticks / 600000000) - offLineTime;
+                offLineTime = (int)(DateTime.Now.Ticks / TimeSpan.TicksPerMinute) - offLineTime;
                 if (offLineTime >= 60) {
-                    DataServer.canReviveOffLineTime = (int)((float)offLineTime / 60) * 60;
+                    DataServer.canReviveOffLineTime = offLineTime / 60 * 60;
                     if (DataServer.canReviveOffLineTime > 720) {
                         DataServer.canReviveOffLineTime = 720;
                     }
@@ -93,12 +93,12 @@ public class GameMain : MonoBehaviour {
         {
             // Saves the minute at which the app lost focus, so offline time can be measured when
             // focus returns.
-            LocalDataSave.SaveData(LocalDataSave.OfflineMoney,(int)(DateTime.Now.Ticks / 600000000));
+            LocalDataSave.SaveData(LocalDataSave.OfflineMoney,(int)(DateTime.Now.Ticks / TimeSpan.TicksPerMinute));
         }
     }
     void OnApplicationQuit()
     {
-        LocalDataSave.SaveData(LocalDataSave.OfflineMoney, (int)(DateTime.Now.Ticks / 600000000));
+        LocalDataSave.SaveData(LocalDataSave.OfflineMoney, (int)(DateTime.Now.Ticks / TimeSpan.TicksPerMinute));
     }
 
     public static void AddEvent(string key,string info) {

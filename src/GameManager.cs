@@ -31,8 +31,7 @@ public class GameManager : SingletonClass<GameManager>
         if (myCar != null) {
             // The car's own Rigidbody and MyCar are removed before the object goes back to the
             // pool, so the next user of that object does not get them.
-            Rigidbody rd = myCar.gameObject.GetComponent<Rigidbody>();
-            GameObject.Destroy(rd);
+            GameObject.Destroy(myCar.gameObject.GetComponent<Rigidbody>());
             ResManager.Instance.ReturnObj( myCar.gameObject.name, myCar.gameObject, false);
             GameObject.Destroy(myCar);
         }
@@ -44,7 +43,6 @@ public class GameManager : SingletonClass<GameManager>
         if (oldCar != null)
         {
             GameObject.Destroy(oldCar);
-            oldCar = null;
         }
         Rigidbody rider = myCar.gameObject.AddComponent<Rigidbody>();
         rider.useGravity = false;

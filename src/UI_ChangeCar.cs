@@ -229,7 +229,7 @@ public class UI_ChangeCar : UI_Base
                     // The lock sprite's alpha is the lock state set in UpdateItems.
                     if(curSelectItem.u_lock.alpha > 0.0f)
                     {
-                        UI_Clew.Show("需解锁前一辆车", new Vector3(0f, 0f, 0f), Color.yellow);
+                        UI_Clew.Show("需解锁前一辆车", Vector3.zero, Color.yellow);
                         return;
                     }
 
@@ -245,7 +245,7 @@ public class UI_ChangeCar : UI_Base
                         }
                         else
                         {
-                            UI_Clew.Show("金币不足！", new Vector3(0f, 0f, 0f), Color.yellow);
+                            UI_Clew.Show("金币不足！", Vector3.zero, Color.yellow);
                         }
                     }
                     else

@@ -53,7 +53,7 @@ public class UI_Clew : MonoBehaviour
         }
         else
         {
-            item = NGUITools.AddChild(gameObject, prefab.gameObject).GetComponent<UI_ClewItem>();
+            item = NGUITools.AddChild(gameObject, prefab).GetComponent<UI_ClewItem>();
         }
 
         item.completeFun = ReturnItem;

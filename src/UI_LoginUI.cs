@@ -281,7 +281,7 @@ public class UI_LoginUI : UI_Base
                 // survives the menu being reopened.
                 if(nextFuliRewardTime > 0 && (Time.realtimeSinceStartup < nextFuliRewardTime))
                 {
-                    UI_Clew.Show(Mathf.CeilToInt(nextFuliRewardTime - Time.realtimeSinceStartup)+ "秒后可领取！", new Vector3(0, 0, 0), Color.yellow, 36, false, false);
+                    UI_Clew.Show(Mathf.CeilToInt(nextFuliRewardTime - Time.realtimeSinceStartup)+ "秒后可领取！", Vector3.zero, Color.yellow, 36, false, false);
                     return;
                 }
                 // Records which perk was chosen before the ad plays, for UI_Fuli to read when it
@@ -298,7 +298,7 @@ public class UI_LoginUI : UI_Base
             }
             else
             {
-                UI_Clew.Show("今日领取次数已达上限", new Vector3(0, 0, 0), Color.red, 36, false, false);
+                UI_Clew.Show("今日领取次数已达上限", Vector3.zero, Color.red, 36, false, false);
             }
         }
         else if(UIButton.current == u_fuliBtn2)
@@ -307,7 +307,7 @@ public class UI_LoginUI : UI_Base
             {
                 if (nextFuliRewardTime > 0 && (Time.realtimeSinceStartup < nextFuliRewardTime))
                 {
-                    UI_Clew.Show(Mathf.CeilToInt(nextFuliRewardTime - Time.realtimeSinceStartup) + "秒后可领取！", new Vector3(0, 0, 0), Color.yellow, 36, false, false);
+                    UI_Clew.Show(Mathf.CeilToInt(nextFuliRewardTime - Time.realtimeSinceStartup) + "秒后可领取！", Vector3.zero, Color.yellow, 36, false, false);
                     return;
                 }
                 UI_Fuli.curFuli = 2;
@@ -322,7 +322,7 @@ public class UI_LoginUI : UI_Base
             }
             else
             {
-                UI_Clew.Show("今日领取次数已达上限", new Vector3(0, 0, 0), Color.red, 36, false, false);
+                UI_Clew.Show("今日领取次数已达上限", Vector3.zero, Color.red, 36, false, false);
             }
         }
         else if (UIButton.current == u_enterBtn)

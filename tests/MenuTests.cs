@@ -129,7 +129,7 @@ public class MenuTests
     [Fact]
     public void OfflineIncomeCountsWholeHoursThenTheNoticeFollows()
     {
-        int minute = (int)(DateTime.Now.Ticks / 600000000);
+        int minute = (int)(DateTime.Now.Ticks / TimeSpan.TicksPerMinute);
         Game.Start(Prefs("OffLineLevel=1\nOfflineMoney=" + (minute - 130) + "\n"));
         Assert.Equal("离线收益领取", Game.Text("title"));
         Assert.Equal((DataServer.OfflineLevelAdd * 120).ToString(), Game.Text("money"));
