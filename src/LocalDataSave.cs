@@ -16,7 +16,7 @@ public class LocalDataSave
     public const string LastReceiveTime = "LastReceiveTime";
     public const string HistoryMaxScore = "HistoryMaxScore";
     public const string OfflineMoney = "OfflineMoney";
-    public const string BugCarIds = "BugCarIds";
+    public const string BuyCarIds = "BugCarIds";//saved data keeps this key
     public const string Uid = "Uid";
 
     public static int GetIntData(string key)

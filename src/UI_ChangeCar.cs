@@ -100,12 +100,12 @@ public class UI_ChangeCar : UI_Base
     /// </summary>
     void UpdateItems()
     {
-        string str = LocalDataSave.GetStringData(LocalDataSave.BugCarIds);
+        string str = LocalDataSave.GetStringData(LocalDataSave.BuyCarIds);
 
         if (("," + str).IndexOf("," + DataServer.MyCarData.id + ",") == -1)
         {
             str += DataServer.MyCarData.id + ",";
-            LocalDataSave.SaveData(LocalDataSave.BugCarIds, str);
+            LocalDataSave.SaveData(LocalDataSave.BuyCarIds, str);
         }
         
         var itemList = DataServer.configData.CarStoreList;
@@ -114,17 +114,17 @@ public class UI_ChangeCar : UI_Base
         // order is buyable; all later unowned cars show locked. Example: owned 1,2; car 3 is
         // buyable, car 4 onward locked.
         bool isLock = false;
-        bool hasAgo = false;
+        bool isHas = false;
 
         for (int i = 0; i < items.Length; i++)
         {
             if (i < itemList.Count)
             {
                 // Matching ",id," against "," + str keeps id 1 from matching inside "11,".
-                hasAgo = ("," + str).IndexOf("," + itemList[i].carId + ",") != -1 || DataServer.MyCarData.id == itemList[i].carId;
+                isHas = ("," + str).IndexOf("," + itemList[i].carId + ",") != -1 || DataServer.MyCarData.id == itemList[i].carId;
 
                 items[i].gameObject.SetActive(true);
-                items[i].Init(itemList[i], hasAgo, isLock);
+                items[i].Init(itemList[i], isHas, isLock);
 
                 if (itemList[i].carId == DataServer.MyCarData.id)
                 {
@@ -132,7 +132,7 @@ public class UI_ChangeCar : UI_Base
                 }
 
                 // Set after Init so the first unowned car itself stays unlocked.
-                if (!isLock && !hasAgo)
+                if (!isLock && !isHas)
                 {
                     isLock = true;
                 }
@@ -354,13 +354,13 @@ public class UI_ChangeCar : UI_Base
         GameMain.AddEvent("bugcar_" + curCardata.carId, "购买车辆");
         UI_Clew.Show("购买车辆成功！", new Vector3(0f, -200f, 0f), Color.green);
         
-        string str = LocalDataSave.GetStringData(LocalDataSave.BugCarIds);
+        string str = LocalDataSave.GetStringData(LocalDataSave.BuyCarIds);
 
         // Guards against saving the same id twice if the callback fires again.
         if (("," + str).IndexOf("," + curCardata.carId + ",") == -1)
         {
             str += curCardata.carId + ",";
-            LocalDataSave.SaveData(LocalDataSave.BugCarIds, str);
+            LocalDataSave.SaveData(LocalDataSave.BuyCarIds, str);
         }
 
         if (_instance != null)

@@ -21,7 +21,7 @@ public class UI_GetMoney :UI_Base
         UI_GetMoney ui = UIManager.ShowUI("UI/UI_GetMoney") as UI_GetMoney;
         if (ui != null)
         {
-            ui.InitDat(type);
+            ui.InitData(type);
         }
     }
 
@@ -32,7 +32,7 @@ public class UI_GetMoney :UI_Base
         EventDelegate.Add(u_doubalBtn.onClick, OnClickBtn);
     }
 
-    private void InitDat(int type)
+    private void InitData(int type)
     {
         showType = type;
         if(effect == null)

@@ -121,9 +121,9 @@ public class UI_LoginUI : UI_Base
             DataServer.MoneyReceiveCount--;
             UI_GetMoney.Show(1);
         }
-        if (adCallBack1)
+        if (fuliAdCallBack)
         {
-            adCallBack1 = false;
+            fuliAdCallBack = false;
             UIManager.ShowUI("UI/UI_Fuli");
             DataServer.FuliReceiveCount--;
             // Both perk buttons share one 15-second cooldown, measured in real time so time scale
@@ -291,7 +291,7 @@ public class UI_LoginUI : UI_Base
                 {
                     if (ret)
                     {
-                        adCallBack1 = true;
+                        fuliAdCallBack = true;
                     }
                 });
                 GameMain.AddEvent("start_reward", "开始奖励");
@@ -315,7 +315,7 @@ public class UI_LoginUI : UI_Base
                 {
                     if (ret)
                     {
-                        adCallBack1 = true;
+                        fuliAdCallBack = true;
                     }
                 });
                 GameMain.AddEvent("double_profit", "双倍收益");
@@ -339,7 +339,7 @@ public class UI_LoginUI : UI_Base
     }
 
     private bool adCallBack = false;
-    private bool adCallBack1 = false;
+    private bool fuliAdCallBack = false;
     void SDKCallBack(string value)
     {
         if (value == "5")
@@ -398,10 +398,10 @@ public class UI_LoginUI : UI_Base
         btn.defaultColor = new Color(0, 1, 1);
         btn.hover = new Color(0, 1, 1);
         btn.pressed = new Color(0, 1, 1);
-        var s = btn.GetComponentsInChildren<UISprite>();
-        for (int i = 0; i < s.Length; i++)
+        var sprites = btn.GetComponentsInChildren<UISprite>();
+        for (int i = 0; i < sprites.Length; i++)
         {
-            s[i].color = new Color(0, 1, 1);
+            sprites[i].color = new Color(0, 1, 1);
         }
     }
 

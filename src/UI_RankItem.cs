@@ -8,7 +8,7 @@ public class UI_RankItem : UI_Base
     public UISprite u_rankIcon;
     public UISprite u_bg;
 
-    private static Color _color=new Color(0.99215686f,0.9843137f,0.3254902f);
+    private static Color myselfColor=new Color(0.99215686f,0.9843137f,0.3254902f);
 
     public void UpdateItem(RankData value,int rank, bool isMyself = false)
     {
@@ -46,9 +46,9 @@ public class UI_RankItem : UI_Base
         if (isMyself)
         {
             u_nameLable.text = value.uname+"[自己]";
-            u_nameLable.color = _color;
-            u_rankLable.color = _color;
-            u_scoreLable.color = _color;
+            u_nameLable.color = myselfColor;
+            u_rankLable.color = myselfColor;
+            u_scoreLable.color = myselfColor;
         }
         else
         {

@@ -30,7 +30,7 @@ public class UI_ReviveUI : UI_Base
         countdownTweener = DOTween.To(() => u_countdownbar.fillAmount, (x) => u_countdownbar.fillAmount = x, 0, countTime);
 
         countdownTweener.OnComplete(OnClickCancel);
-        countdownTweener.OnUpdate(OnUpdateCountCount);
+        countdownTweener.OnUpdate(OnUpdateCountdown);
 
         if (DataServer.ReviveItemCount > 0)
         {
@@ -44,7 +44,7 @@ public class UI_ReviveUI : UI_Base
         }
     }
 
-    void OnUpdateCountCount()
+    void OnUpdateCountdown()
     { 
         // For example, fill 0.41 × 5 = 2.05 rounds up to 3. A full bar shows 5.
         u_countdown.text = Mathf.CeilToInt(u_countdownbar.fillAmount * countTime).ToString();

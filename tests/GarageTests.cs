@@ -7,7 +7,7 @@ public class GarageTests
     {
         Game.Start();
         Game.Click("yesBtn");
-        LocalDataSave.SaveData(LocalDataSave.BugCarIds, owned);
+        LocalDataSave.SaveData(LocalDataSave.BuyCarIds, owned);
         DataServer.Money = money;
         Game.Click("changeBtn");
         Engine.Frame();
@@ -61,7 +61,7 @@ public class GarageTests
         Game.Click("yesBtn");
         Assert.Equal(2000, DataServer.Money);
         Assert.Null(Game.Find("UI_BuyCar_Confirm"));
-        Assert.Equal("4,1,2,", LocalDataSave.GetStringData(LocalDataSave.BugCarIds));
+        Assert.Equal("4,1,2,", LocalDataSave.GetStringData(LocalDataSave.BuyCarIds));
         Assert.Equal("使用", Game.Text("btnInfo"));
         Assert.Contains("clewItem: 购买车辆成功！", Game.Console("show\n"));
     }
@@ -73,7 +73,7 @@ public class GarageTests
         Game.Click("rightBtn");
         Game.Click("mvBtn");
         Engine.Frame();
-        Assert.Equal("4,1,", LocalDataSave.GetStringData(LocalDataSave.BugCarIds));
+        Assert.Equal("4,1,", LocalDataSave.GetStringData(LocalDataSave.BuyCarIds));
         Assert.Equal("使用", Game.Text("btnInfo"));
     }
 }
