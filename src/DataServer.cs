@@ -133,13 +133,14 @@ internal class DataServer
     /// </summary>
     static void InitDayReceive() {
         int day = LocalDataSave.GetIntData(LocalDataSave.LastReceiveTime);
-        if (day == (int)(DateTime.Today.Ticks / TimeSpan.TicksPerDay))
+        int today = (int)(DateTime.Today.Ticks / TimeSpan.TicksPerDay);
+        if (day == today)
         {
             return;
         }
         else
         {
-            LocalDataSave.SaveData(LocalDataSave.LastReceiveTime, (int)(DateTime.Today.Ticks / TimeSpan.TicksPerDay));
+            LocalDataSave.SaveData(LocalDataSave.LastReceiveTime, today);
             ReviveItemCount++;
             FuliReceiveCount+=3;
             MoneyReceiveCount+=10;
